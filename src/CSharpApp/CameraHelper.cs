@@ -23,14 +23,14 @@ namespace CSharpApp {
                 // negative value would wrap in this unchecked cast.
                 var exposure = (UInt32)trackBar.Value;
                 if (CSharpWrapperDll.CameraSDK.SetExposure(exposure) == SUCCESS) {
-                    Trace.WriteLine("CameraHelper.SetWhiteBalance success, value: " + exposure);
+                    Trace.WriteLine("CameraHelper.SetExposure success, value: " + exposure);
                 }
                 else {
-                    Trace.WriteLine("CameraHelper.SetWhiteBalance failed  ");
+                    Trace.WriteLine("CameraHelper.SetExposure failed  ");
                 }
             }
             catch (Exception ex) {
-                Trace.WriteLine("CameraHelper.SetWhiteBalance Exception :" + ex.Message);
+                Trace.WriteLine("CameraHelper.SetExposure Exception :" + ex.Message);
             }
         }
 

@@ -494,7 +494,7 @@ namespace CSharpApp {
                     // The file name is the desktop path plus a timestamp to the second, with a
                     // literal T between date and time. Two captures within the same second get the
                     // same name.
-                    string sPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + DateTime.Now.ToString("yyyyMMddTHHmmss");
+                    string sPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), DateTime.Now.ToString("yyyyMMddTHHmmss"));
 
                     // The still buffer is treated as raw packed 4:2:2 only when its length is
                     // exactly width × height × 2 bytes; for 640 × 480 that is 614,400. Any other
