@@ -412,10 +412,7 @@ namespace DormeVex.Tests {
             Assert.Equal("40", Find<Label>("lblGainValue").Text);
             Assert.Contains("unable to save settings", ClickAndAnswer("btnSave", "OK").Single());
             Assert.Contains("Unable to restore factory defaults.", ClickAndAnswer("btnRestoreDefaults", "OK", "OK")[1]);
-            Pump(() => !Find<Control>("btnSave").Enabled);
-            File.Delete(Path.Combine(CameraDir, "unplugged"));
-            Pump(() => Find<Control>("btnSave").Enabled);
-            Pump(Loaded);
+            Replug(() => { });
             Assert.Equal(16, Camera("tbGain"));
         }
 
