@@ -162,9 +162,10 @@ namespace CSharpWrapperDll {
         /// Watches the camera's folder on the thread that called InitializeDShow.
         /// </summary>
         private static unsafe void Watch(object sender, EventArgs e) {
-            if (Plugged != wasPlugged) {
-                wasPlugged = Plugged;
-                if (wasPlugged) {
+            var plugged = Plugged;
+            if (plugged != wasPlugged) {
+                wasPlugged = plugged;
+                if (plugged) {
                     LoadMemory();
                     Report(DeviceState.DeviceArrived);
                 } else {
@@ -238,8 +239,9 @@ namespace CSharpWrapperDll {
         }
 
         public static IntPtr GetAvailableDevices(ref int count) {
-            count = Plugged ? 1 : 0;
-            return Plugged ? DeviceList : IntPtr.Zero;
+            var plugged = Plugged;
+            count = plugged ? 1 : 0;
+            return plugged ? DeviceList : IntPtr.Zero;
         }
 
         public static UIntPtr InitializeDevice(byte[] devicePath) {
