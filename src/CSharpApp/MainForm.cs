@@ -103,27 +103,33 @@ namespace CSharpApp {
 
         /// <summary>
         /// Runs off the UI thread. UpdateStatusLabel uses Invoke, which throws if the form's handle
-        /// doesn't exist yet; that exception is caught and traced inside UpdateStatusLabel.
+        /// doesn't exist yet; that exception is caught and traced inside UpdateStatusLabel. Any
+        /// other exception, such as an enumeration failure or an Invoke after the form has closed,
+        /// is traced here, since nothing else on this thread would catch it.
         /// </summary>
         private void BackgroundTasks() {
-            Thread.Sleep(10);
+            try {
+                Thread.Sleep(10);
 
-            UpdateStatusLabel(true, "Connecting...");
+                UpdateStatusLabel(true, "Connecting...");
 
-            Thread.Sleep(100);
-            if (!DeviceEnumeration()) {
-                UpdateStatusLabel(false, "No camera connected!");
-                // Disable UI controls if no device is connected
-                this.Invoke(new MethodInvoker(ControlsDisable));
-                return;
+                Thread.Sleep(100);
+                if (!DeviceEnumeration()) {
+                    UpdateStatusLabel(false, "No camera connected!");
+                    // Disable UI controls if no device is connected
+                    this.Invoke(new MethodInvoker(ControlsDisable));
+                    return;
+                }
+
+                DeviceInitialize(g_DeviceDetails.DevicePath);
+                // The camera state is read on the UI thread because GetCurrentCameraState sets
+                // control values.
+                this.Invoke(new MethodInvoker(() => {
+                    GetCurrentCameraState();
+                }));
+            } catch (Exception ex) {
+                Trace.WriteLine("BackgroundTasks exception : " + ex.Message);
             }
-
-            DeviceInitialize(g_DeviceDetails.DevicePath);
-            // The camera state is read on the UI thread because GetCurrentCameraState sets control
-            // values.
-            this.Invoke(new MethodInvoker(() => {
-                GetCurrentCameraState();
-            }));
         }
 
         /// <summary>

@@ -312,6 +312,14 @@ namespace DormeVex.Tests {
             var watch = Stopwatch.StartNew();
             Pump(() => watch.ElapsedMilliseconds > 300);
             Assert.True(File.Exists(Path.Combine(CameraDir, "still")));
+
+            // Closed while its worker thread is still connecting: the worker's failed calls to
+            // the gone window are caught, not left to end the program.
+            form = new MainForm();
+            form.Show();
+            form.Close();
+            Pump(Loaded);
+            Assert.Contains("BackgroundTasks exception", traces.ToString());
         }
 
         [Fact]
