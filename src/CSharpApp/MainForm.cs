@@ -544,16 +544,16 @@ namespace CSharpApp {
                                 BtyG1 = ((1.164f * ((float)byY2 - 16)) - (0.813f * ((float)byCb1 - 128)) - (0.391f * ((float)byCb2 - 128)));
                                 BtyB1 = ((1.164f * ((float)byY2 - 16)) + (2.018f * ((float)byCb2 - 128)));
 
-                                // pixel 1
+                                // pixel 1, in the blue, green, red order of 24bpp bitmaps
                                 byte* pByte = (byte*)pPtr;
-                                pByte[inOutInd] = Clamp(BtyR);
+                                pByte[inOutInd] = Clamp(BtyB);
                                 pByte[inOutInd + 1] = Clamp(BtyG);
-                                pByte[inOutInd + 2] = Clamp(BtyB);
+                                pByte[inOutInd + 2] = Clamp(BtyR);
 
                                 // pixel 2
-                                pByte[inOutInd + 3] = Clamp(BtyR1);
+                                pByte[inOutInd + 3] = Clamp(BtyB1);
                                 pByte[inOutInd + 4] = Clamp(BtyG1);
-                                pByte[inOutInd + 5] = Clamp(BtyB1);
+                                pByte[inOutInd + 5] = Clamp(BtyR1);
                                 inOutInd += 6;
                             }
                         }

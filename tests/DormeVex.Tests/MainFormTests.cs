@@ -366,8 +366,7 @@ namespace DormeVex.Tests {
                 for (int pixel = 0; pixel < 640 * 480; pixel++) {
                     int group = pixel / 2 * 4;
                     float c1 = raw[group] - 128, c2 = raw[group + 2] - 128, y = 1.164f * (raw[group + 1 + pixel % 2 * 2] - 16);
-                    // GDI+ keeps 24-bit pixels in blue, green, red order.
-                    var expected = Color.FromArgb(Clamp(y + 2.018f * c2), Clamp(y - 0.813f * c1 - 0.391f * c2), Clamp(y + 1.596f * c1));
+                    var expected = Color.FromArgb(Clamp(y + 1.596f * c1), Clamp(y - 0.813f * c1 - 0.391f * c2), Clamp(y + 2.018f * c2));
                     Assert.Equal(expected, bitmap.GetPixel(pixel % 640, pixel / 640));
                 }
             }
