@@ -123,10 +123,12 @@ namespace CSharpApp {
 
                 DeviceInitialize(g_DeviceDetails.DevicePath);
                 // The camera state is read on the UI thread because GetCurrentCameraState sets
-                // control values.
-                this.Invoke(new MethodInvoker(() => {
-                    GetCurrentCameraState();
-                }));
+                // control values, and only from a device that opened.
+                if (g_bIsDeviceInitialized) {
+                    this.Invoke(new MethodInvoker(() => {
+                        GetCurrentCameraState();
+                    }));
+                }
             } catch (Exception ex) {
                 Trace.WriteLine("BackgroundTasks exception : " + ex.Message);
             }
@@ -331,7 +333,7 @@ namespace CSharpApp {
                     uiRslt = CameraSDK.InitializeDevice(DevicePath);
 
                     // A non-zero handle from InitializeDevice means the device opened; only then
-                    // is the flag set and the preview started.
+                    // is the flag set, the preview started and the controls enabled.
                     if (uiRslt != UIntPtr.Zero) {
                         g_bIsDeviceInitialized = true; 
                         StartStreaming();
@@ -340,7 +342,9 @@ namespace CSharpApp {
                     GetFirmwareAndSerial();
                     // This method runs on the worker thread, so enabling controls goes through
                     // Invoke.
-                    this.Invoke(new MethodInvoker(ControlsEnable));
+                    if (g_bIsDeviceInitialized) {
+                        this.Invoke(new MethodInvoker(ControlsEnable));
+                    }
                 } else {
                     Trace.WriteLine("Device already initialized");
                 }
@@ -665,6 +669,7 @@ namespace CSharpApp {
                 } else {
                     Trace.WriteLine("GetUniqueID failed +\n");
                 }
+                Marshal.FreeHGlobal(uniqueID);
             }
         }
 
@@ -751,7 +756,7 @@ namespace CSharpApp {
             Cursor.Current = Cursors.Default;
 
             if (iRslt == SUCCESS) {
-                Cursor.Current = Cursors.WaitCursor;
+                Cursor.Current = Cursors.Default;
                 Trace.WriteLine("SetSaveCameraSettings success");
                 MessageBox.Show("Settings saved", "Success!", MessageBoxButtons.OK, MessageBoxIcon.Information);
             } else {
