@@ -135,11 +135,11 @@ namespace CSharpApp {
             Byte pStep = 0;
             try {
                 if (CSharpWrapperDll.CameraSDK.GetGain(ref pMin, ref pMax, ref pDefault, ref pValue, ref pStep) == SUCCESS) {
-                    trackBar.Minimum = (int)pMin;
-                    trackBar.Maximum = (int)pMax;
-                    trackBar.SmallChange = (int)pStep;
-                    trackBar.LargeChange = (int)pStep;
-                    trackBar.Value = (int)pValue;
+                    trackBar.Minimum = pMin;
+                    trackBar.Maximum = pMax;
+                    trackBar.SmallChange = pStep;
+                    trackBar.LargeChange = pStep;
+                    trackBar.Value = pValue;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetGain failed");
@@ -208,11 +208,11 @@ namespace CSharpApp {
             UInt16 pStep = 0;
             try {
                 if (CSharpWrapperDll.CameraSDK.GetWhiteBalance(ref pMin, ref pMax, ref pDefault, ref pValue, ref pStep) == SUCCESS) {
-                    trackBar.Minimum = (int)pMin;
-                    trackBar.Maximum = (int)pMax;
-                    trackBar.SmallChange = (int)pStep;
-                    trackBar.LargeChange = (int)pStep;
-                    trackBar.Value = (int)pValue;
+                    trackBar.Minimum = pMin;
+                    trackBar.Maximum = pMax;
+                    trackBar.SmallChange = pStep;
+                    trackBar.LargeChange = pStep;
+                    trackBar.Value = pValue;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetWhiteBalance failed");
@@ -254,11 +254,11 @@ namespace CSharpApp {
             UInt16 pStep = 0;
             try {
                 if (CSharpWrapperDll.CameraSDK.GetGamma(ref pMin, ref pMax, ref pDefault, ref pValue, ref pStep) == SUCCESS) {
-                    trackBar.Minimum = (int)pMin;
-                    trackBar.Maximum = (int)pMax;
-                    trackBar.SmallChange = (int)pStep;
-                    trackBar.LargeChange = (int)pStep;
-                    trackBar.Value = (int)pValue;
+                    trackBar.Minimum = pMin;
+                    trackBar.Maximum = pMax;
+                    trackBar.SmallChange = pStep;
+                    trackBar.LargeChange = pStep;
+                    trackBar.Value = pValue;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetGamma failed");
@@ -299,11 +299,11 @@ namespace CSharpApp {
             Byte pStep = 0;
             try {
                 if (CSharpWrapperDll.CameraSDK.GetSharpness(ref pMin, ref pMax, ref pDefault, ref pValue, ref pStep) == SUCCESS) {
-                    trackBar.Minimum = (int)pMin;
-                    trackBar.Maximum = (int)pMax;
-                    trackBar.SmallChange = (int)pStep;
-                    trackBar.LargeChange = (int)pStep;
-                    trackBar.Value = (int)pValue;
+                    trackBar.Minimum = pMin;
+                    trackBar.Maximum = pMax;
+                    trackBar.SmallChange = pStep;
+                    trackBar.LargeChange = pStep;
+                    trackBar.Value = pValue;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetSharpness failed");
@@ -344,11 +344,11 @@ namespace CSharpApp {
             Byte pStep = 0;
             try {
                 if (CSharpWrapperDll.CameraSDK.GetSaturation(ref pMin, ref pMax, ref pDefault, ref pValue, ref pStep) == SUCCESS) {
-                    trackBar.Minimum = (int)pMin;
-                    trackBar.Maximum = (int)pMax;
-                    trackBar.SmallChange = (int)pStep;
-                    trackBar.LargeChange = (int)pStep;
-                    trackBar.Value = (int)pValue;
+                    trackBar.Minimum = pMin;
+                    trackBar.Maximum = pMax;
+                    trackBar.SmallChange = pStep;
+                    trackBar.LargeChange = pStep;
+                    trackBar.Value = pValue;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetSaturation failed");
@@ -389,11 +389,11 @@ namespace CSharpApp {
             Byte pStep = 0;
             try {
                 if (CSharpWrapperDll.CameraSDK.GetContrast(ref pMin, ref pMax, ref pDefault, ref pValue, ref pStep) == SUCCESS) {
-                    trackBar.Minimum = (int)pMin;
-                    trackBar.Maximum = (int)pMax;
-                    trackBar.SmallChange = (int)pStep;
-                    trackBar.LargeChange = (int)pStep;
-                    trackBar.Value = (int)pValue;
+                    trackBar.Minimum = pMin;
+                    trackBar.Maximum = pMax;
+                    trackBar.SmallChange = pStep;
+                    trackBar.LargeChange = pStep;
+                    trackBar.Value = pValue;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetContrast failed");
@@ -412,7 +412,7 @@ namespace CSharpApp {
                 // The slider shows the driver's brightness minus 15, so 15 is added back before
                 // sending. For example, slider 5 sends 20. The driver's return code is not read
                 // here, so only an exception gets logged.
-                CSharpWrapperDll.CameraSDK.SetBrightness((Int32)(trackBar.Value + 15));
+                CSharpWrapperDll.CameraSDK.SetBrightness(trackBar.Value + 15);
             }
             catch (Exception ex) {
                 Trace.WriteLine("CameraHelper.SetBrightness Exception :" + ex.Message);
@@ -432,11 +432,11 @@ namespace CSharpApp {
                     // Every bound and the value are shifted down by 15 to match SetBrightness. For
                     // example, a driver value of 20 shows as 5 on the slider. The driver's step is
                     // not used; the slider always moves by 1.
-                    trackBar.Minimum = (int)pMin - 15;
-                    trackBar.Maximum = (int)pMax - 15;
+                    trackBar.Minimum = pMin - 15;
+                    trackBar.Maximum = pMax - 15;
                     trackBar.SmallChange = 1;
                     trackBar.LargeChange = 1;
-                    trackBar.Value = (int)pValue - 15;
+                    trackBar.Value = pValue - 15;
                 }
                 else {
                     Trace.WriteLine("CameraHelper.GetBrightness failed");

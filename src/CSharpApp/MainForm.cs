@@ -302,18 +302,15 @@ namespace CSharpApp {
         private bool DeviceEnumeration() {
             try {
                 int iDevCount = 0;
-                IntPtr ptrDeviceDetails = IntPtr.Zero;
-
-                ptrDeviceDetails = CameraSDK.GetAvailableDevices(ref iDevCount);
+                IntPtr ptrDeviceDetails = CameraSDK.GetAvailableDevices(ref iDevCount);
                 // A null pointer and a zero count both mean no camera.
                 if (ptrDeviceDetails == IntPtr.Zero || iDevCount == 0) {
                     Trace.WriteLine("DeviceEnumeration No Device connected \n ");
                     return false;
                 } else {
-                    IntPtr ptrDevName = new IntPtr(ptrDeviceDetails.ToInt64());
                     // Only the first DeviceDetails entry is read; any further devices in the
                     // returned block are ignored.
-                    g_DeviceDetails = (DeviceDetails)Marshal.PtrToStructure(ptrDevName, typeof(DeviceDetails));
+                    g_DeviceDetails = (DeviceDetails)Marshal.PtrToStructure(ptrDeviceDetails, typeof(DeviceDetails));
 
                     return true;
                 }
@@ -541,12 +538,12 @@ namespace CSharpApp {
                                 // feeds the red and green terms, byCb2 the blue and green terms.
                                 // For example, Y = 235 with both chroma bytes at 128 gives about
                                 // 254.9 on every channel, which Clamp truncates to 254.
-                                BtyR = ((1.164f * ((float)byY1 - 16)) + (1.596f * ((float)byCb1 - 128)));
-                                BtyG = ((1.164f * ((float)byY1 - 16)) - (0.813f * ((float)byCb1 - 128)) - (0.391f * ((float)byCb2 - 128)));
-                                BtyB = ((1.164f * ((float)byY1 - 16)) + (2.018f * ((float)byCb2 - 128)));
-                                BtyR1 = ((1.164f * ((float)byY2 - 16)) + (1.596f * ((float)byCb1 - 128)));
-                                BtyG1 = ((1.164f * ((float)byY2 - 16)) - (0.813f * ((float)byCb1 - 128)) - (0.391f * ((float)byCb2 - 128)));
-                                BtyB1 = ((1.164f * ((float)byY2 - 16)) + (2.018f * ((float)byCb2 - 128)));
+                                BtyR = ((1.164f * (byY1 - 16)) + (1.596f * (byCb1 - 128)));
+                                BtyG = ((1.164f * (byY1 - 16)) - (0.813f * (byCb1 - 128)) - (0.391f * (byCb2 - 128)));
+                                BtyB = ((1.164f * (byY1 - 16)) + (2.018f * (byCb2 - 128)));
+                                BtyR1 = ((1.164f * (byY2 - 16)) + (1.596f * (byCb1 - 128)));
+                                BtyG1 = ((1.164f * (byY2 - 16)) - (0.813f * (byCb1 - 128)) - (0.391f * (byCb2 - 128)));
+                                BtyB1 = ((1.164f * (byY2 - 16)) + (2.018f * (byCb2 - 128)));
 
                                 // pixel 1, in the blue, green, red order of 24bpp bitmaps
                                 byte* pByte = (byte*)pPtr;
