@@ -401,7 +401,7 @@ namespace CSharpApp {
 
                     // One ImageProperty is reused for both queries. If a query fails, the fields
                     // keep their previous values, which are zero at start.
-                    if (CameraSDK.GetCurrentImageProperty(CameraPin.Video, ref ip) == 0) {
+                    if (CameraSDK.GetCurrentImageProperty(CameraPin.Video, ref ip) == SUCCESS) {
                         g_iCurVideoWidth = ip.width;
                         g_iCurVideoHeight = ip.height;
                         g_iCurFPS = ip.fps;
@@ -411,7 +411,7 @@ namespace CSharpApp {
 
                     // The still dimensions read here decide how GrabFrame interprets every later
                     // capture.
-                    if (CameraSDK.GetCurrentImageProperty(CameraPin.Still, ref ip) == 0) {
+                    if (CameraSDK.GetCurrentImageProperty(CameraPin.Still, ref ip) == SUCCESS) {
                         g_iCurStillWidth = ip.width;
                         g_iCurStillHeight = ip.height;
                     }
