@@ -493,7 +493,7 @@ namespace CSharpApp {
                     Bitmap bitmap = null;
                     Rectangle rect;
                     IntPtr pPtr = IntPtr.Zero;
-                    byte byCb1, byCb2, byY1, byY2;
+                    byte byCr, byCb, byY1, byY2;
                     float BtyR, BtyG, BtyB, BtyR1, BtyG1, BtyB1;
                     int inInd = 0; int inOutInd = 0;
 
@@ -527,23 +527,23 @@ namespace CSharpApp {
                             // advances by 2 and the two pixels share the same pair of chroma
                             // bytes.
                             for (int i = 0; i < g_iCurStillWidth; i += 2) {
-                                byCb1 = InputBuff[inInd];
+                                byCr = InputBuff[inInd];
                                 byY1 = InputBuff[inInd + 1];
-                                byCb2 = InputBuff[inInd + 2];
+                                byCb = InputBuff[inInd + 2];
                                 byY2 = InputBuff[inInd + 3];
                                 inInd += 4;
 
                                 // These are studio-range YCbCr-to-RGB coefficients: luma is offset
-                                // by 16 and scaled by 1.164, and chroma is centred on 128. byCb1
-                                // feeds the red and green terms, byCb2 the blue and green terms.
+                                // by 16 and scaled by 1.164, and chroma is centred on 128. byCr
+                                // feeds the red and green terms, byCb the blue and green terms.
                                 // For example, Y = 235 with both chroma bytes at 128 gives about
                                 // 254.9 on every channel, which Clamp truncates to 254.
-                                BtyR = ((1.164f * (byY1 - 16)) + (1.596f * (byCb1 - 128)));
-                                BtyG = ((1.164f * (byY1 - 16)) - (0.813f * (byCb1 - 128)) - (0.391f * (byCb2 - 128)));
-                                BtyB = ((1.164f * (byY1 - 16)) + (2.018f * (byCb2 - 128)));
-                                BtyR1 = ((1.164f * (byY2 - 16)) + (1.596f * (byCb1 - 128)));
-                                BtyG1 = ((1.164f * (byY2 - 16)) - (0.813f * (byCb1 - 128)) - (0.391f * (byCb2 - 128)));
-                                BtyB1 = ((1.164f * (byY2 - 16)) + (2.018f * (byCb2 - 128)));
+                                BtyR = ((1.164f * (byY1 - 16)) + (1.596f * (byCr - 128)));
+                                BtyG = ((1.164f * (byY1 - 16)) - (0.813f * (byCr - 128)) - (0.391f * (byCb - 128)));
+                                BtyB = ((1.164f * (byY1 - 16)) + (2.018f * (byCb - 128)));
+                                BtyR1 = ((1.164f * (byY2 - 16)) + (1.596f * (byCr - 128)));
+                                BtyG1 = ((1.164f * (byY2 - 16)) - (0.813f * (byCr - 128)) - (0.391f * (byCb - 128)));
+                                BtyB1 = ((1.164f * (byY2 - 16)) + (2.018f * (byCb - 128)));
 
                                 // pixel 1, in the blue, green, red order of 24bpp bitmaps
                                 byte* pByte = (byte*)pPtr;
@@ -646,27 +646,27 @@ namespace CSharpApp {
 
         }
         private void GetFirmwareAndSerial() {
-            FWVersionInfo g_FwVersion = new FWVersionInfo();
-            if (CameraSDK.GetFirmwareVersion(ref g_FwVersion) == SUCCESS) {
+            FWVersionInfo fwVersion = new FWVersionInfo();
+            if (CameraSDK.GetFirmwareVersion(ref fwVersion) == SUCCESS) {
                 // 260 bytes are handed to GetUniqueID. PtrToStringAuto reads up to the first null
                 // terminator, as UTF-16 on Windows.
-                IntPtr uniqueID = Marshal.AllocHGlobal(260);
-                if (CameraSDK.GetUniqueID(uniqueID) == SUCCESS) {
-                    String UniqueId = Marshal.PtrToStringAuto(uniqueID);
+                IntPtr ptrUniqueID = Marshal.AllocHGlobal(260);
+                if (CameraSDK.GetUniqueID(ptrUniqueID) == SUCCESS) {
+                    String UniqueId = Marshal.PtrToStringAuto(ptrUniqueID);
                     // Serial and firmware are shown together, and only when both the firmware read
                     // and the ID read succeed.
                     this.Invoke(new Action(() => {
                         txtSerialNumber.Text = UniqueId;
                         txtFirmware.Text =
-                        g_FwVersion.MajorVersion + "." +
-                        g_FwVersion.MinorVersion + "." +
-                        g_FwVersion.SDKVersion + "." +
-                        g_FwVersion.SVNVersion;
+                        fwVersion.MajorVersion + "." +
+                        fwVersion.MinorVersion + "." +
+                        fwVersion.SDKVersion + "." +
+                        fwVersion.SVNVersion;
                     }));
                 } else {
                     Trace.WriteLine("GetUniqueID failed +\n");
                 }
-                Marshal.FreeHGlobal(uniqueID);
+                Marshal.FreeHGlobal(ptrUniqueID);
             }
         }
 
