@@ -187,7 +187,7 @@ namespace CSharpApp {
             Byte value = 0;
             if (CSharpWrapperDll.CameraSDK.GetAutoWhiteBalance(ref value) == SUCCESS) {
                 var state = (Auto)value;
-                Trace.WriteLine("CameraHelper.GetAutoWhiteBalance success, value: " + state);
+                Trace.WriteLine("CameraHelper.GetWhiteBalanceAuto success, value: " + state);
                 return state;
             }
             else {

@@ -624,7 +624,7 @@ namespace CSharpApp {
                 CameraHelper.SetBrightness(tbBrightness);
                 lblBrightnessValue.Text = tbBrightness.Value.ToString();
             } catch (Exception ex) {
-                Trace.WriteLine("tbUVCBright_ValueChanged Exception :" + ex.Message);
+                Trace.WriteLine("tbBrightness_ValueChanged Exception :" + ex.Message);
             }
         }
 
