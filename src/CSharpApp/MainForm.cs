@@ -753,7 +753,6 @@ namespace CSharpApp {
             Cursor.Current = Cursors.Default;
 
             if (iRslt == SUCCESS) {
-                Cursor.Current = Cursors.Default;
                 Trace.WriteLine("SetSaveCameraSettings success");
                 MessageBox.Show("Settings saved", "Success!", MessageBoxButtons.OK, MessageBoxIcon.Information);
             } else {
